@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using PinPointWebService.PPWebReference;
 using SocketServer.Core;
-using SocketServer.CommData.DataSource;
+using static SocketServer.CommData.DataSource;
 
 namespace PinPointWebService
 {

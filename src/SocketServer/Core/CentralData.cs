@@ -7,7 +7,7 @@ namespace SocketServer.Core
     using System.Threading;
     using PinPointWebService.PPWebReference;
     using PinPointWebService;
-    using SocketServer.CommData.DataSource;
+    using static SocketServer.CommData.DataSource;
 
     /// <summary>
     /// Holds the database poller, the batch sender and the web service event handlers that move

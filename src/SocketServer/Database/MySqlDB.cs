@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using MySql.Data.MySqlClient;
 using SocketServer.DB;
-using SocketServer.CommData.DataSource;
+using static SocketServer.CommData.DataSource;
 
 namespace SocketServer.Database
 {
