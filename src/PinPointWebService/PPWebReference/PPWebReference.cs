@@ -25,7 +25,7 @@ namespace PinPointWebService.PPWebReference {
         
         /// <remarks/>
         public JobMessaging() {
-            this.Url = global::PinPointWebService.Properties.Settings.Default.PinpointWsUrl;
+            this.Url = global::PinPointWebService.Properties.Settings.Default.PinPointWebService_PPWebReference_JobMessaging;
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;
@@ -46,7 +46,7 @@ namespace PinPointWebService.PPWebReference {
 
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.pinpointmds.com/SendTextMessage", RequestNamespace="http://www.pinpointmds.com/", ResponseNamespace="http://www.pinpointmds.com/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public SendTextMessageResponse SendTextMessage([System.Xml.Serialization.XmlElementAttribute(Namespace="")] SendTextMessageRequest request) {
+        public SendTextMessageResponse SendTextMessage([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] SendTextMessageRequest request) {
             object[] results = this.Invoke("SendTextMessage", new object[] {
                         request});
             return ((SendTextMessageResponse)(results[0]));
@@ -70,7 +70,7 @@ namespace PinPointWebService.PPWebReference {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.pinpointmds.com/SendDataMessage", RequestNamespace="http://www.pinpointmds.com/", ResponseNamespace="http://www.pinpointmds.com/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public SendDataMessageResponse SendDataMessage([System.Xml.Serialization.XmlElementAttribute(Namespace="")] SendDataMessageRequest request) {
+        public SendDataMessageResponse SendDataMessage([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] SendDataMessageRequest request) {
             object[] results = this.Invoke("SendDataMessage", new object[] {
                         request});
             return ((SendDataMessageResponse)(results[0]));
@@ -94,7 +94,7 @@ namespace PinPointWebService.PPWebReference {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.pinpointmds.com/GetDataMessages", RequestNamespace="http://www.pinpointmds.com/", ResponseNamespace="http://www.pinpointmds.com/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public GetDataMessagesResponse GetDataMessages([System.Xml.Serialization.XmlElementAttribute(Namespace="")] GetDataMessagesRequest request) {
+        public GetDataMessagesResponse GetDataMessages([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] GetDataMessagesRequest request) {
             object[] results = this.Invoke("GetDataMessages", new object[] {
                         request});
             return ((GetDataMessagesResponse)(results[0]));
@@ -175,6 +175,12 @@ namespace PinPointWebService.PPWebReference {
         
         /// <remarks/>
         public string VehicleCode;
+        
+        /// <remarks/>
+        public string Status;
+        
+        /// <remarks/>
+        public string TransferType;
     }
     
     /// <remarks/>
