@@ -8,13 +8,14 @@ namespace PB50
     internal class IOUtil
     {
         /// <summary>
-        /// Removes the "file:\" left from the CodeBase URI so the result is a plain directory path.
+        /// Removes the "file:\" (Windows) or "file:" (Mono) left from the CodeBase URI so the result
+        /// is a plain absolute directory path.
         /// </summary>
         public static string getProgramPath()
         {
             string aPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 
-            string prefix = "file:\\";
+            string prefix = Path.DirectorySeparatorChar == '\\' ? "file:\\" : "file:";
             int index = aPath.IndexOf(prefix);
             if (index == 0)
             {

@@ -30,9 +30,10 @@ namespace CartonCheck.Util
         public static string getProgramPath()
         {
             // CodeBase is a URI, so after GetDirectoryName the directory comes back with a
-            // "file:\" prefix that must be cut off before it can be used as a file path.
+            // "file:\" prefix on Windows, and "file:" before "/dir" under Mono, that must be cut
+            // off before it can be used as a file path.
             string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            string search = "file:\\";
+            string search = Path.DirectorySeparatorChar == '\\' ? "file:\\" : "file:";
             int index = codeBase.IndexOf(search);
             // The prefix is only removed when it leads the string; a path without it is returned
             // unchanged.

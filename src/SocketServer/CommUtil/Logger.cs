@@ -135,11 +135,11 @@ namespace SocketServer.CommUtil
 
             if (StartupPath == null)
             {
-                // CodeBase is a URI; after GetDirectoryName it starts with "file:\", which is cut
-                // off to leave a plain local path.
+                // CodeBase is a URI; after GetDirectoryName it starts with "file:\" on Windows and
+                // with "file:" before "/dir" under Mono, which is cut off to leave a plain local path.
                 StartupPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 
-                string prefix = "file:\\";
+                string prefix = Path.DirectorySeparatorChar == '\\' ? "file:\\" : "file:";
                 int index = StartupPath.IndexOf(prefix);
                 if (index == 0)
                 {
