@@ -1,0 +1,37 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace PinPointWebService.Tests
+{
+    [Collection("StandIn")]
+    public class FormMainTests
+    {
+        readonly StandIn standIn;
+
+        public FormMainTests(StandIn standIn)
+        {
+            this.standIn = standIn;
+            StandIn.ClearTables();
+        }
+
+        [Fact]
+        public void SendDeliversTheTypedTextAndListsItAsSent()
+        {
+            using (FormMain form = new FormMain())
+            {
+                form.Show();
+                form.Controls.Find("comboBoxVehicleCode", true)[0].Text = "668";
+                form.Controls.Find("textBoxMessage", true)[0].Text = "window to 668";
+                ((Button)form.Controls.Find("buttonSend", true)[0]).PerformClick();
+
+                ListBox outgoing = (ListBox)form.Controls.Find("listBoxOutgoingMessage", true)[0];
+                StandIn.WaitUntil(() =>
+                {
+                    Application.DoEvents();
+                    return standIn.Printed("668 window to 668") && outgoing.Items.Count == 1;
+                });
+                Assert.Contains("SENT=True", outgoing.Items[0].ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Text;
+using PinPointWebService.PPWebReference;
+using SocketServer.Core;
+using Xunit;
+
+namespace PinPointWebService.Tests
+{
+    /// <summary>
+    /// The parts joined as DeliverConService joins them, against MariaDB and the stand-in.
+    /// </summary>
+    [Collection("StandIn")]
+    public class MessagingTests
+    {
+        readonly StandIn standIn;
+        readonly PinpointWSConnector connector;
+
+        public MessagingTests(StandIn standIn)
+        {
+            this.standIn = standIn;
+            StandIn.ClearTables();
+            Common.config.LoadConfigurations();
+            connector = new PinpointWSConnector(null);
+            Common.centralData = new CentralData(connector);
+        }
+
+        static long Count(string where, params object[] values)
+        {
+            return Convert.ToInt64(StandIn.Sql("SELECT COUNT(*) FROM " + where, values));
+        }
+
+        [Fact]
+        public void OutgoingRowsReachTheirVehiclesAndRefusedOnesAreDroppedAfterRetries()
+        {
+            StandIn.Sql("INSERT INTO drivfile VALUES (7, '666'), (8, '')");
+            StandIn.Sql("INSERT INTO ws_message_out (ref_id, driver, msg) VALUES (101, 7, 'load at dock 4'), (102, 8, 'no vehicle')");
+            int refusedAttempts = 0;
+            connector.OnMessageTransfer += (driverId, referenceId, requestId, message, vehicleCode, sent, retries) =>
+            {
+                if (referenceId == 102) refusedAttempts++;
+            };
+
+            Common.centralData.Start();
+            try
+            {
+                StandIn.WaitUntil(() => standIn.Printed("666 load at dock 4"));
+                StandIn.WaitUntil(() => Count("ws_message_in WHERE ref_id = 101 AND msg = 'MsgType=MsgStatus|status=InServer'") == 1);
+                StandIn.WaitUntil(() => refusedAttempts == Common.config.SendRetries + 1);
+                System.Threading.Thread.Sleep(3 * Common.config.WSSendingInterval);
+            }
+            finally
+            {
+                Common.centralData.Stop();
+            }
+
+            Assert.Equal(Common.config.SendRetries + 1, refusedAttempts);
+            Assert.Equal(0, Count("ws_message_out WHERE ref_id = 101"));
+            Assert.Equal(1, Count("ws_message_out WHERE ref_id = 102"));
+            Assert.Equal(0, Count("ws_message_in WHERE ref_id = 102"));
+        }
+
+        [Fact]
+        public void VehicleMessageIsWrittenToMessageIn()
+        {
+            Common.centralData.Start();
+            try
+            {
+                standIn.Type("667 arrived at depot");
+                StandIn.WaitUntil(() => Count("ws_message_in WHERE ref_id = -1 AND msg = @p0", "arrived at depot") == 1);
+            }
+            finally
+            {
+                Common.centralData.Stop();
+            }
+        }
+
+        [Fact]
+        public void RetrieveReturnsAnArrivedBatchAgain()
+        {
+            string batchRequestId = null;
+            connector.OnMessageReceivedStatus += (requestId, messages) => batchRequestId = requestId;
+
+            Common.centralData.Start();
+            try
+            {
+                standIn.Type("668 tyre change");
+                StandIn.WaitUntil(() => batchRequestId != null);
+            }
+            finally
+            {
+                Common.centralData.Stop();
+            }
+
+            MessageTransferClass[] again = connector.RetrieveMessages(batchRequestId);
+            Assert.Single(again);
+            Assert.Equal("668", again[0].VehicleCode);
+            Assert.Equal("tyre change", Encoding.ASCII.GetString(again[0].Body));
+        }
+    }
+}
