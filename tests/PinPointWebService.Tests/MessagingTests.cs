@@ -19,7 +19,6 @@ namespace PinPointWebService.Tests
         {
             this.standIn = standIn;
             StandIn.ClearTables();
-            Common.config.LoadConfigurations();
             connector = new PinpointWSConnector(null);
             Common.centralData = new CentralData(connector);
         }
