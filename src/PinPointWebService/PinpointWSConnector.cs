@@ -261,12 +261,14 @@ namespace PinPointWebService
         {
             try
             {
-                // Invoke blocks this thread until the UI handler returns; without a control, or
-                // when already on its thread, the handler runs directly.
+                // BeginInvoke queues the handler on the UI thread without waiting for it, so this
+                // thread never waits for a UI thread that is waiting for it (StopListening, or the
+                // lock in SendMessages and RetrieveMessages); without a control, or when already on
+                // its thread, the handler runs directly.
                 if (control != null && !control.IsDisposed && control.InvokeRequired)
                 {
                     object[] param = { requestId, messages };
-                    control.Invoke(OnMessageReceivedStatus, param);
+                    control.BeginInvoke(OnMessageReceivedStatus, param);
                 }
                 else
                 {
@@ -289,7 +291,7 @@ namespace PinPointWebService
                 if (control != null && !control.IsDisposed && control.InvokeRequired)
                 {
                     object[] param = { requestId, status, ex };
-                    control.Invoke(OnWebServiceStatus, param);
+                    control.BeginInvoke(OnWebServiceStatus, param);
                 }
                 else
                 {
@@ -311,7 +313,7 @@ namespace PinPointWebService
                 if (control != null && !control.IsDisposed && control.InvokeRequired)
                 {
                     object[] param = { driverId, referenceId, requestId, message, vehicleCode, sent, retries };
-                    control.Invoke(OnMessageTransfer, param);
+                    control.BeginInvoke(OnMessageTransfer, param);
                 }
                 else
                 {

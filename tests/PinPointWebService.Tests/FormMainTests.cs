@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,6 +33,25 @@ namespace PinPointWebService.Tests
                 });
                 Assert.Contains("SENT=True", outgoing.Items[0].ToString());
             }
+        }
+
+        [Fact]
+        public void StopReturnsWhileTheListenerWaitsForTheWindow()
+        {
+            Thread window = new Thread(() =>
+            {
+                using (FormMain form = new FormMain())
+                {
+                    form.Show();
+                    ((Button)form.Controls.Find("buttonStart", true)[0]).PerformClick();
+                    // Busy past a poll, so the listener's status event waits for this thread.
+                    Thread.Sleep(2 * Common.config.WsRetrieveInterval);
+                    ((Button)form.Controls.Find("buttonStop", true)[0]).PerformClick();
+                }
+            });
+            window.IsBackground = true;
+            window.Start();
+            Assert.True(window.Join(10000), "Stop hung");
         }
     }
 }
