@@ -231,9 +231,8 @@ namespace PinPointWebService
         }
 
         /// <summary>
-        /// Asks the service for messages under the given requestId. Reading ReceivedMessages.Length
-        /// in the log throws if the service returns no array, and the loop then reports that as an
-        /// Exception status.
+        /// Asks the service for messages under the given requestId; null when the service returns
+        /// no array because nothing is waiting.
         /// </summary>
         public MessageTransferClass[] RetrieveMessages(string requestId)
         {
@@ -250,7 +249,7 @@ namespace PinPointWebService
                 
                 Common.logDebug.Write(DateTime.Now + " , RequestId: " + dataResp.RequestId 
                     + ", ErrorMessage: " + dataResp.ErrorMessage
-                    + ", ReceivedMessages: " + dataResp.ReceivedMessages.Length
+                    + ", ReceivedMessages: " + dataResp.ReceivedMessages?.Length
                     + ", ResultCode: " + dataResp.ResultCode);
 
                 return dataResp.ReceivedMessages;

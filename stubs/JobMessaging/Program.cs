@@ -116,7 +116,8 @@ namespace JobMessaging
                         }
                     }
                 }
-                result = new XElement(pp + "ReceivedMessages", batch);
+                // Nothing waiting gives no message array at all.
+                result = batch.Count > 0 ? new XElement(pp + "ReceivedMessages", batch) : null;
             }
             else
             {

@@ -61,9 +61,15 @@ namespace PinPointWebService.Tests
         [Fact]
         public void VehicleMessageIsWrittenToMessageIn()
         {
+            PinpointWSConnector.WebServiceConnectionStatus? firstStatus = null;
+            connector.OnWebServiceStatus += (requestId, status, ex) => { if (firstStatus == null) firstStatus = status; };
+
             Common.centralData.Start();
             try
             {
+                // Nothing is waiting at the first poll.
+                StandIn.WaitUntil(() => firstStatus != null);
+                Assert.Equal(PinpointWSConnector.WebServiceConnectionStatus.Ok, firstStatus);
                 standIn.Type("667 arrived at depot");
                 StandIn.WaitUntil(() => Count("ws_message_in WHERE ref_id = -1 AND msg = @p0", "arrived at depot") == 1);
             }
