@@ -69,10 +69,12 @@ namespace PinPointWebService
 
         public void StartListening()
         {
-            // Only one listener thread runs; isTreadRunning is set by the thread itself, so two
-            // quick calls could both pass this check.
+            // Only one listener thread runs; the flags are set here, before the thread starts, so
+            // a second call or a StopListening that comes before the thread runs is not lost.
             if (!isTreadRunning)
             {
+                isTreadRunning = true;
+                quit = false;
                 Thread mylistener = new Thread(ListenerThread);
                 mylistener.IsBackground = true;
                 mylistener.Name = "PinpointWSListener";
@@ -172,11 +174,6 @@ namespace PinPointWebService
         /// </summary>
         private void ListenerThread()
         {
-            isTreadRunning = true;
-            // quit is cleared here rather than in StartListening, so a StopListening that runs
-            // before the thread starts is overwritten and the loop keeps running.
-            quit = false;
-
             while (!quit)
             {
                 try
