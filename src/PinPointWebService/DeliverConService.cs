@@ -51,6 +51,16 @@ namespace PinPointWebService
             Common.centralData.Stop();
         }
 
+        protected override void OnPause()
+        {
+            Common.centralData.Stop();
+        }
+
+        protected override void OnContinue()
+        {
+            Common.centralData.Start();
+        }
+
         /// <summary> 
         /// Required method for Designer support - do not modify 
         /// the contents of this method with the code editor.
