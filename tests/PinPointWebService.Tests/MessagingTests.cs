@@ -1,5 +1,7 @@
 using System;
 using System.Text;
+using System.Threading;
+using MySql.Data.MySqlClient;
 using PinPointWebService.PPWebReference;
 using SocketServer.Core;
 using Xunit;
@@ -56,6 +58,38 @@ namespace PinPointWebService.Tests
             Assert.Equal(0, Count("ws_message_out WHERE ref_id = 101"));
             Assert.Equal(1, Count("ws_message_out WHERE ref_id = 102"));
             Assert.Equal(0, Count("ws_message_in WHERE ref_id = 102"));
+        }
+
+        static long Waiting()
+        {
+            return Convert.ToInt64(StandIn.Sql("SELECT COUNT(*) FROM information_schema.processlist WHERE state = 'Waiting for table metadata lock'"));
+        }
+
+        [Fact]
+        public void StopEndsAPollAndASendThatAreUnderWay()
+        {
+            StandIn.Sql("INSERT INTO drivfile VALUES (7, '666')");
+            StandIn.Sql("INSERT INTO ws_message_out (ref_id, driver, msg) VALUES (201, 7, 'first')");
+            using (MySqlConnection table = StandIn.Connect())
+            {
+                // Once 201 is sent, its delete waits on the table lock, and the next poll waits behind it.
+                connector.OnMessageTransfer += (driverId, referenceId, requestId, message, vehicleCode, sent, retries) =>
+                {
+                    if (referenceId == 201) StandIn.Sql(table, "LOCK TABLES ws_message_out WRITE");
+                };
+                Common.centralData.Start();
+                StandIn.WaitUntil(() => Waiting() == 1);
+                Thread.Sleep(2 * Common.config.DatabasePollingInterval);
+                Common.centralData.Stop();
+
+                StandIn.Sql(table, "INSERT INTO ws_message_out (ref_id, driver, msg) VALUES (202, 7, 'second'); UNLOCK TABLES");
+                Thread.Sleep(3 * Common.config.WSSendingInterval);
+                Assert.False(standIn.Printed("666 second"));
+
+                StandIn.Sql(table, "LOCK TABLES ws_message_out WRITE");
+                Thread.Sleep(3 * Common.config.DatabasePollingInterval);
+                Assert.Equal(0, Waiting());
+            }
         }
 
         [Fact]

@@ -60,19 +60,30 @@ namespace PinPointWebService.Tests
             }
         }
 
+        public static MySqlConnection Connect()
+        {
+            MySqlConnection conn = new MySqlConnection(String.Format("server={0};user id={1};password={2};database={3};pooling=false",
+                Common.config.MysqlIpAddress, Common.config.MysqlUserName, Common.config.MysqlPassword, Common.config.MysqlDatabase));
+            conn.Open();
+            return conn;
+        }
+
         public static object Sql(string sql, params object[] values)
         {
-            using (MySqlConnection conn = new MySqlConnection(String.Format("server={0};user id={1};password={2};database={3}",
-                Common.config.MysqlIpAddress, Common.config.MysqlUserName, Common.config.MysqlPassword, Common.config.MysqlDatabase)))
+            using (MySqlConnection conn = Connect())
             {
-                conn.Open();
-                MySqlCommand command = new MySqlCommand(sql, conn);
-                for (int i = 0; i < values.Length; i++)
-                {
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                }
-                return command.ExecuteScalar();
+                return Sql(conn, sql, values);
             }
+        }
+
+        public static object Sql(MySqlConnection conn, string sql, params object[] values)
+        {
+            MySqlCommand command = new MySqlCommand(sql, conn);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("@p" + i, values[i]);
+            }
+            return command.ExecuteScalar();
         }
 
         public static void ClearTables()

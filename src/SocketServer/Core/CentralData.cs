@@ -84,6 +84,7 @@ namespace SocketServer.Core
             private System.Timers.Timer sendingTimer = null;
             private WSDatabase wsDatabase = null;
             private PinpointWSConnector ppConnector = null;
+            private volatile bool running = false;
 
             public MessageSender(WSDatabase wsDatabase, PinpointWSConnector ppConnector)
             {
@@ -96,17 +97,20 @@ namespace SocketServer.Core
 
             public void Start()
             {
+                running = true;
                 sendingTimer.Enabled = true;
             }
 
             public void Stop()
             {
+                running = false;
                 sendingTimer.Enabled = false;
             }
 
             /// <summary>
             /// The timer is turned off while a batch is sent so that a slow send cannot overlap the
-            /// next tick. It is turned back on even after an error, so sending keeps going.
+            /// next tick. It is turned back on even after an error, so sending keeps going, unless
+            /// Stop came meanwhile.
             /// </summary>
             private void sendingTimer_Elapsed(object sender, ElapsedEventArgs e)
             {
@@ -129,7 +133,7 @@ namespace SocketServer.Core
                     Common.logError.Write(this, "Error on sendingTimer_Elapsed()", ex);
                 }
 
-                sendingTimer.Enabled = true;
+                sendingTimer.Enabled = running;
             }
 
             public void AddRange(List<MessageOut> msgs)
@@ -218,6 +222,7 @@ namespace SocketServer.Core
         private System.Timers.Timer databasePollingTimer = null;
         private Dictionary<int, string> driverMDTs = new Dictionary<int, string>();
         private int fromId = -1;
+        private volatile bool polling = false;
         private MessageSender messageSender = null;
         private PinpointWSConnector ppConnector = null;
 
@@ -351,6 +356,7 @@ namespace SocketServer.Core
 
         private void StartDatabasePolling()
         {
+            polling = true;
             if (!databasePollingTimer.Enabled)
             {
                 databasePollingTimer.Enabled = true;
@@ -366,6 +372,7 @@ namespace SocketServer.Core
 
         private void StopDatabasePolling()
         {
+            polling = false;
             if (databasePollingTimer.Enabled)
             {
                 databasePollingTimer.Enabled = false;
@@ -378,7 +385,7 @@ namespace SocketServer.Core
         private void databasePollingTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // Same pattern as the sending timer: it is disabled during work so polls never
-            // overlap, and it is re-armed on every exit path.
+            // overlap, and it is re-armed on every exit path unless polling was stopped meanwhile.
             databasePollingTimer.Enabled = false;
 
             try
@@ -390,7 +397,7 @@ namespace SocketServer.Core
                     fromId = WsDatabase.GetFirstIdFromOutTable();
                     if (fromId == -1) // nothing in MessageOut table
                     {
-                        databasePollingTimer.Enabled = true;
+                        databasePollingTimer.Enabled = polling;
                         return;
                     }
                 }
@@ -420,7 +427,7 @@ namespace SocketServer.Core
                 Common.logError.Write(this, "Error on databasePollingTimer_Elapsed()", ex);
             }
 
-            databasePollingTimer.Enabled = true;
+            databasePollingTimer.Enabled = polling;
         }
 
         // get the the last messageout id
