@@ -145,8 +145,8 @@ namespace SocketServer.Core
             }
 
             /// <summary>
-            /// Returns the first SendingMessagesLimit messages as a copy. When fewer are queued, it
-            /// returns the live list itself, which the caller then reads outside the lock.
+            /// Returns the first SendingMessagesLimit messages, or all when fewer are queued, as a copy
+            /// that the caller can read outside the lock.
             /// </summary>
             public List<MessageOut> getMessages()
             {
@@ -159,7 +159,7 @@ namespace SocketServer.Core
                     }
                     else
                     {
-                        return messageOuts;
+                        return new List<MessageOut>(messageOuts);
                     }
                 }
             }
@@ -181,8 +181,8 @@ namespace SocketServer.Core
                         try
                         {
                             // A delivered message is deleted from the MessageOut table before it
-                            // leaves the queue. If that delete throws, the catch below swallows
-                            // the error and the message stays queued.
+                            // leaves the queue. If that delete throws, the catch below logs the
+                            // error and the message stays queued.
                             if (msgOut.SentSucceeded)
                             {
                                 int result = wsDatabase.RemoveFromMessageOut(msgOut.RecordId);
@@ -198,8 +198,9 @@ namespace SocketServer.Core
                                 break;
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            Common.logError.Write(this, "Error on checkMessageSentStatus()", ex);
                         }
                     }
 
