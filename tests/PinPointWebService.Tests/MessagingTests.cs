@@ -4,6 +4,7 @@ using System.Threading;
 using MySql.Data.MySqlClient;
 using PinPointWebService.PPWebReference;
 using SocketServer.Core;
+using SocketServer.Database;
 using Xunit;
 
 namespace PinPointWebService.Tests
@@ -90,6 +91,16 @@ namespace PinPointWebService.Tests
                 Thread.Sleep(3 * Common.config.DatabasePollingInterval);
                 Assert.Equal(0, Waiting());
             }
+        }
+
+        [Fact]
+        public void WritesOnALostConnectionReturnZero()
+        {
+            MySqlDB db = new MySqlDB();
+            db.closeConnection();
+
+            Assert.Equal(0, db.InsertMessageIn("lost", -1));
+            Assert.Equal(0, db.deleteWsMessageOut(1));
         }
 
         [Fact]

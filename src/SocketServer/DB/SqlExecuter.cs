@@ -53,16 +53,29 @@ namespace SocketServer.DB
         }
 
         /// <summary>
-        /// Commit and Rollback throw if BeginTransaction was not called first.
+        /// Commit throws if BeginTransaction was not called first.
         /// </summary>
         public void Commit() 
         {
             transaction.Commit();
         }
 
+        /// <summary>
+        /// Called from a catch block: when no transaction was begun, or the connection is lost, there
+        /// is nothing to roll back, and that failure is ignored like those in Dispose.
+        /// </summary>
         public void Rollback() 
         {
-            transaction.Rollback();
+            try
+            {
+                if (transaction != null)
+                {
+                    transaction.Rollback();
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void checkCommandText() 
