@@ -18,6 +18,7 @@ namespace PinPointWebService.Tests
             // 1KB files in a 3KB folder; each message takes about 620 bytes.
             Logger logger = new Logger("rotationTest", 1, 3, Logger.Outputs.LogFile);
             string message = new string('x', 600);
+            string workingDirectory = Directory.GetCurrentDirectory();
 
             for (int i = 0; i < 3; i++) logger.Write(message);
             Assert.True(File.Exists(Path.Combine(folder, "log_00000000.txt")));
@@ -27,6 +28,7 @@ namespace PinPointWebService.Tests
             Assert.False(File.Exists(Path.Combine(folder, "log_00000000.txt")));
             Assert.True(File.Exists(Path.Combine(folder, "log_00000001.txt")));
             Assert.True(File.Exists(Path.Combine(folder, "log_00000003.txt")));
+            Assert.Equal(workingDirectory, Directory.GetCurrentDirectory());
         }
     }
 }

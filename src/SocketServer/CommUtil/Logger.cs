@@ -154,9 +154,6 @@ namespace SocketServer.CommUtil
                 Directory.CreateDirectory(logPath);
             }
 
-            // This changes the working directory for the whole process, not just for this logger.
-            Directory.SetCurrentDirectory(logPath);
-
             // Continues in the newest matching file from an earlier run instead of always starting
             // a new one.
             logFile = getLogFile();
