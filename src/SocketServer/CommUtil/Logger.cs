@@ -265,25 +265,25 @@ namespace SocketServer.CommUtil
 
             if (toFile == true)
             {
-                StreamWriter sw = new StreamWriter(new FileStream(logFilePath, FileMode.Append), Encoding.UTF8);
-
-                // The banner is written once per logger instance, at its first file write.
-                if (hasWriten == false)
+                // The file is opened and closed for every message, also when a write fails, so no
+                // handle is held between writes.
+                using (StreamWriter sw = new StreamWriter(new FileStream(logFilePath, FileMode.Append), Encoding.UTF8))
                 {
-                    hasWriten = true;
+                    // The banner is written once per logger instance, at its first file write.
+                    if (hasWriten == false)
+                    {
+                        hasWriten = true;
 
-                    string startLog = "********** "
-                                        + "STARTED ON " + DateTimeUtil.getCurrentDateTime()
-                                        + " RELEASE: " + applicationVersion
-                                        + " **********";
+                        string startLog = "********** "
+                                            + "STARTED ON " + DateTimeUtil.getCurrentDateTime()
+                                            + " RELEASE: " + applicationVersion
+                                            + " **********";
 
-                    sw.Write(startLog + "\n\n");
+                        sw.Write(startLog + "\n\n");
+                    }
+
+                    sw.Write(logMsg + "\n\n");
                 }
-
-                sw.Write(logMsg + "\n\n");
-                // The file is opened and closed for every message, so no handle is held between
-                // writes.
-                sw.Close();
             }
 
             if (toConsole == true)
