@@ -300,11 +300,11 @@ namespace SocketServer.CommUtil
 
         private string getLogFile()
         {
-            string[] allFiles = Directory.GetFiles(logPath, LOG_FILE_PREFIX+"*" + LOG_FILE_EXTENSION);
+            string[] allFiles = IOUtil.GetFilesFromDirectory(logPath, LOG_FILE_PREFIX+"*" + LOG_FILE_EXTENSION, IOUtil.FileSortedBy.NAME);
             int length = allFiles.Length;
 
-            // Scans from the end of the list and takes the first name whose number parses; with no
-            // match it starts at log_00000000.txt.
+            // Scans from the end of the name-sorted list and takes the first name whose number parses;
+            // with no match it starts at log_00000000.txt.
             for (int j = length - 1; j >= 0; j--)
             {
                 string file = allFiles[j];
