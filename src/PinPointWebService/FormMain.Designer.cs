@@ -91,7 +91,7 @@ namespace PinPointWebService
             this.buttonStart.TabIndex = 17;
             this.buttonStart.Text = "Start";
             this.buttonStart.UseVisualStyleBackColor = true;
-            this.buttonStart.Click += new System.EventHandler(this.button5_Click);
+            this.buttonStart.Click += new System.EventHandler(this.buttonStart_Click);
             // 
             // buttonStop
             // 
@@ -101,7 +101,7 @@ namespace PinPointWebService
             this.buttonStop.TabIndex = 18;
             this.buttonStop.Text = "Stop";
             this.buttonStop.UseVisualStyleBackColor = true;
-            this.buttonStop.Click += new System.EventHandler(this.button6_Click);
+            this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
             // 
             // buttonRetrieveMessages
             // 
@@ -111,7 +111,7 @@ namespace PinPointWebService
             this.buttonRetrieveMessages.TabIndex = 20;
             this.buttonRetrieveMessages.Text = "Retrieve";
             this.buttonRetrieveMessages.UseVisualStyleBackColor = true;
-            this.buttonRetrieveMessages.Click += new System.EventHandler(this.button7_Click);
+            this.buttonRetrieveMessages.Click += new System.EventHandler(this.buttonRetrieveMessages_Click);
             // 
             // label1
             // 
@@ -248,7 +248,7 @@ namespace PinPointWebService
             this.Controls.Add(this.statusStrip1);
             this.Name = "FormMain";
             this.Text = "Pinpoint Web Service Connector";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FormMain_Load);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.groupBox1.ResumeLayout(false);

@@ -19,7 +19,6 @@ namespace PinPointWebService
         PinpointWSConnector ppConnector = null;
         LimitListBox limitedIncomingListbox = null;
         LimitListBox limitedOutgoingListbox = null;
-        int i = 0;
         public FormMain()
         {
             InitializeComponent();
@@ -73,14 +72,14 @@ namespace PinPointWebService
         /// Start and Stop run on the UI thread, so the window stays frozen until they return; the
         /// wait cursor marks that time.
         /// </summary>
-        private void button5_Click(object sender, EventArgs e)
+        private void buttonStart_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
             Common.centralData.Start();
             Cursor.Current = Cursors.Default;
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void buttonStop_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
             Common.centralData.Stop();                     
@@ -91,12 +90,12 @@ namespace PinPointWebService
         /// Asks the web service again for the messages of the chosen request id and shows all of
         /// their fields in one box. Nothing is stored.
         /// </summary>
-        private void button7_Click(object sender, EventArgs e)
+        private void buttonRetrieveMessages_Click(object sender, EventArgs e)
         {
             if (comboBoxRequestId.SelectedItem != null)
             {
-                string requstId = comboBoxRequestId.SelectedItem.ToString();
-                MessageTransferClass[] msgTransferClass = ppConnector.RetrieveMessages(requstId);
+                string requestId = comboBoxRequestId.SelectedItem.ToString();
+                MessageTransferClass[] msgTransferClass = ppConnector.RetrieveMessages(requestId);
                 if (msgTransferClass != null)
                 {
                     StringBuilder strBuilder = new StringBuilder();
@@ -126,7 +125,7 @@ namespace PinPointWebService
         /// both are created from it here. If loading fails, the current settings are written back
         /// so that a file exists on the next run.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormMain_Load(object sender, EventArgs e)
         {
             try
             {
