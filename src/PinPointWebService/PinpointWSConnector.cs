@@ -36,7 +36,7 @@ namespace PinPointWebService
         /// are used by one call at a time.
         /// </summary>
         private object locker = new object();
-        private bool isTreadRunning = false;
+        private bool isThreadRunning = false;
         private bool quit = true;
         
         private System.Windows.Forms.Control control = null;
@@ -71,9 +71,9 @@ namespace PinPointWebService
         {
             // Only one listener thread runs; the flags are set here, before the thread starts, so
             // a second call or a StopListening that comes before the thread runs is not lost.
-            if (!isTreadRunning)
+            if (!isThreadRunning)
             {
-                isTreadRunning = true;
+                isThreadRunning = true;
                 quit = false;
                 Thread mylistener = new Thread(ListenerThread);
                 mylistener.IsBackground = true;
@@ -88,7 +88,7 @@ namespace PinPointWebService
             quit = true;
             // Blocks until the listener loop finishes its current poll and sleep, which can take
             // up to WsRetrieveInterval plus a service call.
-            while (isTreadRunning)
+            while (isThreadRunning)
             {
                 Thread.Sleep(100);
             }
@@ -223,7 +223,7 @@ namespace PinPointWebService
                 Thread.Sleep(Common.config.WsRetrieveInterval);
             }
 
-            isTreadRunning = false;
+            isThreadRunning = false;
             Common.logDebug.Write("STOPPED: Polling Pinpoint web service");
         }
 
