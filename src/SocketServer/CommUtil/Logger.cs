@@ -38,7 +38,7 @@ namespace SocketServer.CommUtil
         private long logFileSizeLimit = 409600; // 400KB
         private long logDirectorySizeLimit = 4194304; // 4MB
 
-        private bool hasWriten = false;
+        private bool hasWritten = false;
         private string StartupPath = null;
         private Object lockObject = new Object();
         private bool hasInitialised = false;
@@ -52,24 +52,24 @@ namespace SocketServer.CommUtil
         /// Limits are given in kilobytes and stored in bytes, so 400 becomes 409600; the shorter
         /// overloads keep the 400KB file and 4MB folder defaults.
         /// </summary>
-        public Logger(string logDirectory, long fileLimtInKilobytes, long directoryLimitInKilobytes, Outputs output)
+        public Logger(string logDirectory, long fileLimitInKilobytes, long directoryLimitInKilobytes, Outputs output)
         {
             this.output = output;
             logDirectorySizeLimit = directoryLimitInKilobytes * 1024;
-            logFileSizeLimit = fileLimtInKilobytes * 1024;
+            logFileSizeLimit = fileLimitInKilobytes * 1024;
             this.logDirectory = logDirectory;
         }
 
-        public Logger(string logDirectory, long fileLimtInKilobytes, long directoryLimitInKilobytes)
+        public Logger(string logDirectory, long fileLimitInKilobytes, long directoryLimitInKilobytes)
         {
             logDirectorySizeLimit = directoryLimitInKilobytes * 1024;
-            logFileSizeLimit = fileLimtInKilobytes * 1024;
+            logFileSizeLimit = fileLimitInKilobytes * 1024;
             this.logDirectory = logDirectory;
         }
 
-        public Logger(string logDirectory, long fileLimtInKilobytes)
+        public Logger(string logDirectory, long fileLimitInKilobytes)
         {
-            logFileSizeLimit = fileLimtInKilobytes * 1024;
+            logFileSizeLimit = fileLimitInKilobytes * 1024;
             this.logDirectory = logDirectory;
         }
 
@@ -270,9 +270,9 @@ namespace SocketServer.CommUtil
                 using (StreamWriter sw = new StreamWriter(new FileStream(logFilePath, FileMode.Append), Encoding.UTF8))
                 {
                     // The banner is written once per logger instance, at its first file write.
-                    if (hasWriten == false)
+                    if (hasWritten == false)
                     {
-                        hasWriten = true;
+                        hasWritten = true;
 
                         string startLog = "********** "
                                             + "STARTED ON " + DateTimeUtil.getCurrentDateTime()
