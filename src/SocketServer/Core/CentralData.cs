@@ -37,33 +37,31 @@ namespace SocketServer.Core
             {
                 // At most DatabasePollingRecordLimit rows are fetched per poll, starting at
                 // fromId.
-                List<MessageOut> msgsOut = sqlDB.SelectMessageOutByRange(fromId, Common.config.DatabasePollingRecordLimit);
-                return msgsOut;
+                return sqlDB.SelectMessageOutByRange(fromId, Common.config.DatabasePollingRecordLimit);
             }
 
             // remove message out reocrd from database
             public int RemoveFromMessageOut(int recordId)
             {
-                int result = sqlDB.deleteWsMessageOut(recordId);
-                return result;
+                return sqlDB.deleteWsMessageOut(recordId);
             }
 
             // In Server System Message
             public void WriteInServerSystemMessage(int referenceId)
             {
-                int result = Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateInServerMessage(), referenceId);
+                Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateInServerMessage(), referenceId);
             }
 
             // In PDA System Message
             public void WriteInPDASystemMessage(int referenceId)
             {
-                int result = Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateInPDAMessage(), referenceId);
+                Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateInPDAMessage(), referenceId);
             }
 
             // Exceeded System Message
             public void WriteExceededSystemMessage(int referenceId)
             {
-                int result = Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateExceededMessage(), referenceId);
+                Write(SocketServer.CommData.MessageDef.MsgStatus.GenerateExceededMessage(), referenceId);
             }
 
             // Write to MessageIn Table by calling sql procedure
@@ -215,7 +213,7 @@ namespace SocketServer.Core
         #endregion
         #region Fields
         /// <summary>
-        /// Nothing in the code shown locks on this object.
+        /// Nothing locks on this object.
         /// </summary>
         private object lockRepository = new object();
 
@@ -295,7 +293,7 @@ namespace SocketServer.Core
                         Common.logDebug.Write("Writing MessageIn to database: " + msg.Body);
                         // Writing goes through the static Common.centralData instance rather than
                         // this one.
-                        int result = Common.centralData.WsDatabase.Write(msgIn.Body, -1);
+                        Common.centralData.WsDatabase.Write(msgIn.Body, -1);
                         StringBuilder sb = new StringBuilder();
                         sb.Append("Creation Time: " + msg.CreationTime);
                         sb.Append(", Expires: " + msg.Expires);
