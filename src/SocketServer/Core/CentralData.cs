@@ -220,7 +220,7 @@ namespace SocketServer.Core
         private WSDatabase m_wsDatabase = null;
         private System.Timers.Timer databasePollingTimer = null;
         private Dictionary<int, string> driverMDTs = new Dictionary<int, string>();
-        private int fromId = -1;
+        private int fromId = Common.EMPTY_INT;
         private volatile bool polling = false;
         private MessageSender messageSender = null;
         private PinpointWSConnector ppConnector = null;
@@ -293,7 +293,7 @@ namespace SocketServer.Core
                         Common.logDebug.Write("Writing MessageIn to database: " + msg.Body);
                         // Writing goes through the static Common.centralData instance rather than
                         // this one.
-                        Common.centralData.WsDatabase.Write(msgIn.Body, -1);
+                        Common.centralData.WsDatabase.Write(msgIn.Body, Common.EMPTY_INT);
                         StringBuilder sb = new StringBuilder();
                         sb.Append("Creation Time: " + msg.CreationTime);
                         sb.Append(", Expires: " + msg.Expires);
@@ -391,10 +391,10 @@ namespace SocketServer.Core
             {
                 Common.logDebug.Write("Polling database for message out");
                 // has starting record been set?
-                if (fromId == -1)
+                if (fromId == Common.EMPTY_INT)
                 {
                     fromId = WsDatabase.GetFirstIdFromOutTable();
-                    if (fromId == -1) // nothing in MessageOut table
+                    if (fromId == Common.EMPTY_INT) // nothing in MessageOut table
                     {
                         databasePollingTimer.Enabled = polling;
                         return;
@@ -412,7 +412,7 @@ namespace SocketServer.Core
                     messageSender.AddRange(msgOuts);
 
                     int lastId = getLastId(msgOuts);
-                    if (lastId != -1)
+                    if (lastId != Common.EMPTY_INT)
                     {
                         // The next poll begins after the highest id seen. With ids 10, 12 and 11
                         // fetched, fromId becomes 13, so rows inserted later with a lower id are
@@ -432,7 +432,7 @@ namespace SocketServer.Core
         // get the the last messageout id
         private int getLastId(List<MessageOut> msgOuts)
         {
-            int lastId = -1;
+            int lastId = Common.EMPTY_INT;
             foreach (MessageOut msg in msgOuts)
             {
                 if (msg.RecordId > lastId)

@@ -60,7 +60,7 @@ namespace SocketServer.Database
         /// </summary>
         public int SelectFirstIdFromMessageOut()
         {
-            int idFirst = -1;
+            int idFirst = PinPointWebService.Common.EMPTY_INT;
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT ");
             sb.Append(dbSchema.messageOutTable.COL_ID);
